@@ -104,7 +104,7 @@ public class PlayMainScripts : MonoBehaviour
 		{
 			return;
 		}
-		audioSource.mute = AdViewTest.isMute;
+		audioSource.mute = GameControl.isMute;
 	}
 	public void OnClickPause()
 	{

@@ -10,7 +10,7 @@ public class Settingsound : MonoBehaviour
 	{
 		render = GetComponent<SpriteRenderer>();
 		// The icon starts from the shared static mute flag.
-		UpdateSetting(AdViewTest.isMute);
+		UpdateSetting(GameControl.isMute);
 	}
 
 	// Update is called once per frame
@@ -27,10 +27,11 @@ public class Settingsound : MonoBehaviour
 	void ChangIcon()
 	{
 		// Flip the shared flag first, then redraw the icon from it so both agree.
-		AdViewTest.isMute = !AdViewTest.isMute;
-		UpdateSetting(AdViewTest.isMute);
+		GameControl.isMute = !GameControl.isMute;
+		UpdateSetting(GameControl.isMute);
 	}
 	void OnMouseDown()
 	{
+		ChangIcon();
 	}
 }
