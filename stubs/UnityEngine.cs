@@ -26,26 +26,10 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go)
-            {
-                go.DestroyTree();
-            }
-            else if (obj is Component c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
-        }
+        // The scripts destroy whole objects only.
+        public static void Destroy(Object obj) => ((GameObject)obj).DestroyTree();
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            if (target is GameObject go)
-            {
-                go.kept = true;
-            }
-        }
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
     }
 
     public sealed class GameObject : Object
@@ -282,7 +266,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime, unscaledDeltaTime, time;
+        public static float deltaTime, time;
     }
 
     public static class PlayerPrefs
@@ -347,7 +331,6 @@ namespace UnityEngine
     {
         public static void Frame(float seconds)
         {
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Send("Awake", b => !b.awoken && (b.awoken = true));
