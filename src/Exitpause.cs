@@ -14,6 +14,7 @@ public class Exitpause : MonoBehaviour {
 		GameObject.Find ("Controller_button").GetComponent<EnableButton>().state = false;
 		// Cleared before leaving, since static flags survive scene loads.
 		PauseScript.ispause = false;
+		Time.timeScale = 1.0f;
 		Application.LoadLevel ("Menu");
 	}
 }

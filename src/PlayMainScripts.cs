@@ -81,8 +81,7 @@ public class PlayMainScripts : MonoBehaviour
 		LoadLevel(GameManager.instance.numLv);
 		txtLv.text = "Level " + GameManager.instance.numLv;
 		SettingSound();
-		// Win, GameOver and pause leave timeScale at 0, and going Home keeps it at 0, so it is
-		// reset here.
+		// Win, GameOver and pause leave timeScale at 0, so it is reset here.
 		Time.timeScale = 1;
 		TimeLineMove(timer);
 		highScore = PlayerPrefs.GetInt("HighScore");
@@ -133,6 +132,7 @@ public class PlayMainScripts : MonoBehaviour
 	public void OnClickHome()
 	{
 		audioSource.PlayOneShot(clickEf);
+		Time.timeScale = 1;
 		Application.LoadLevel("Menu");
 	}
 	public void Resume()

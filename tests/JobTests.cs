@@ -228,14 +228,16 @@ public class JobTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Play("tap PauseButton", "tap Exit");
         Assert.Equal("Menu", SceneManager.current);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
     public void HomeGoesToTheMenuAndNewGameStartsAtLevelOne()
     {
         StartLevel(5);
-        Play("tap Home");
+        Play("tap Pause", "tap Home");
         Assert.Equal("Menu", SceneManager.current);
+        Assert.Equal(1, Time.timeScale);
         Play("tap Play");
         PlayMainScripts before = Main;
         Play("tap NewGame");
