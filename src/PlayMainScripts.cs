@@ -450,11 +450,9 @@ public class PlayMainScripts : MonoBehaviour
 	}
 	void KiemTra()
 	{
-		int tempData;
 		// Any positive cell means the board is not yet cleared.
-		foreach (int tempData_loopVariable in _mangConPikachus)
+		foreach (int tempData in _mangConPikachus)
 		{
-			tempData = tempData_loopVariable;
 			if (tempData > 0)
 			{
 				// Reshuffles until some pair connects. Selection is turned back on only after
