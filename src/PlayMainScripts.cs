@@ -768,8 +768,8 @@ public class PlayMainScripts : MonoBehaviour
 		List<Transform> box = GridConPikachu.GetComponent<UIGrid>().GetChildList();
 		ConPikachuScripts image1 = go1.GetComponent<ConPikachuScripts>();
 		ConPikachuScripts image2 = go2.GetComponent<ConPikachuScripts>();
-		double hang1 = image1.ChiSoHang;
-		double hang2 = image2.ChiSoHang;
+		int hang1 = image1.ChiSoHang;
+		int hang2 = image2.ChiSoHang;
 		// A one-turn path needs the tiles in different rows and different columns. im1 is the tile
 		// with the smaller row.
 		if (image1.ChiSoCot != image2.ChiSoCot && hang1 != hang2)
